@@ -1,0 +1,9 @@
+using Windows.UI.Xaml.Controls;
+
+namespace TheCalculator {
+    public sealed partial class MainPage : Page {
+        public MainPage() {
+            InitializeComponent();
+        }
+    }
+}
