@@ -23,12 +23,15 @@ namespace TheCalculator.Tests {
         [InlineData("1 2 3 4 5 6 7 8 9 0", "1234567890")]
         [InlineData("1 2 + 3 =", "15")]
         [InlineData("8 − 3 =", "5")]
+        [InlineData("2 − 5 =", "-3")]
         [InlineData("4 × 5 =", "20")]
         [InlineData("8 ÷ 2 =", "4")]
         [InlineData("8 ÷ 0 =", "No Divide By Zero!")]
+        [InlineData("8 ÷ 0 0 =", "No Divide By Zero!")]
         [InlineData("8 ÷ 0 = 7", "7")]
         [InlineData("1 + 2 C 3 =", "3")]
         [InlineData("2 + + 3 =", "5")]
+        [InlineData("1 + 2 + 3 = + 4 =", "10")]
         public void PressingButtonsShowsResult(string presses, string shown) {
             var viewModel = new CalculatorViewModel();
             foreach(string label in presses.Split(' ')) {

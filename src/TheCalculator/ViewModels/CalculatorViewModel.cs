@@ -56,6 +56,11 @@ namespace TheCalculator.ViewModels {
         #region Public Methods
         public void CalcCommand(string calcType) {
             ClearDivideByZero();
+            if(calcType != "Clear" && calcType != "Equals") {
+                // an operator first completes the pending one, so chained operands are kept
+                ComputeEquals();
+                if(CalcText == _cannotDivideByZero) return;
+            }
             switch(calcType) {
                 case "Clear":
                     ClearCalcText();
@@ -115,9 +120,8 @@ namespace TheCalculator.ViewModels {
             
             if(CalcText.Equals(_cannotDivideByZero)) return;
 
-            // result is shown as a positive value
-            _calcCache = Math.Abs(_calcCache);
             CalcText = _calcCache.ToString();
+            _opration = null;
         }
 
         private void SetAddition() {
@@ -141,7 +145,7 @@ namespace TheCalculator.ViewModels {
 
         private void ComputeSubtraction() {
             if(string.IsNullOrEmpty(CalcText)) return;
-            _calcCache = decimal.Parse(CalcText) - _calcCache;
+            _calcCache -= decimal.Parse(CalcText);
         }
 
         private void SetMultiplication() {
@@ -165,7 +169,7 @@ namespace TheCalculator.ViewModels {
 
         private void ComputeDivision() {
             if(string.IsNullOrEmpty(CalcText)) return;
-            if(CalcText.Equals("0")) {
+            if(decimal.Parse(CalcText) == 0) {
                 CalcText = _cannotDivideByZero;
                 _clearCalcTxt = true;
             }else {
