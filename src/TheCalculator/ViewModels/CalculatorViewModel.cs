@@ -12,7 +12,7 @@ namespace TheCalculator.ViewModels {
         #region Private Member Variables
 
         private decimal _calcCache;
-        private string _opration;
+        private string _operation;
         private bool _clearCalcTxt = false;
         private const string _ADD = "Add";
         private const string _SUBTRACT = "Subtract";
@@ -101,9 +101,9 @@ namespace TheCalculator.ViewModels {
         private void ClearCalcText() => CalcText = string.Empty;
         
         private void ComputeEquals() {
-            if(string.IsNullOrEmpty(CalcText) || string.IsNullOrEmpty(_opration)) return;
+            if(string.IsNullOrEmpty(CalcText) || string.IsNullOrEmpty(_operation)) return;
 
-            switch(_opration) {
+            switch(_operation) {
                 case _ADD:
                     ComputeAddition();
                     break;
@@ -121,13 +121,13 @@ namespace TheCalculator.ViewModels {
             if(CalcText.Equals(_cannotDivideByZero)) return;
 
             CalcText = _calcCache.ToString();
-            _opration = null;
+            _operation = null;
         }
 
         private void SetAddition() {
             if(string.IsNullOrEmpty(CalcText)) return;
             _calcCache = decimal.Parse(CalcText);
-            _opration = _ADD;
+            _operation = _ADD;
             ClearCalcText();
         }
 
@@ -139,7 +139,7 @@ namespace TheCalculator.ViewModels {
         private void SetSubtraction() {
             if(string.IsNullOrEmpty(CalcText)) return;
             _calcCache = decimal.Parse(CalcText);
-            _opration = _SUBTRACT;
+            _operation = _SUBTRACT;
             ClearCalcText();
         }
 
@@ -151,7 +151,7 @@ namespace TheCalculator.ViewModels {
         private void SetMultiplication() {
             if(string.IsNullOrEmpty(CalcText)) return;
             _calcCache = decimal.Parse(CalcText);
-            _opration = _MULTIPLY;
+            _operation = _MULTIPLY;
             ClearCalcText();
         }
 
@@ -163,7 +163,7 @@ namespace TheCalculator.ViewModels {
         private void SetDivision() {
             if(string.IsNullOrEmpty(CalcText)) return;
             _calcCache = decimal.Parse(CalcText);
-            _opration = _DIVIDE;
+            _operation = _DIVIDE;
             ClearCalcText();
         }
 
@@ -178,7 +178,7 @@ namespace TheCalculator.ViewModels {
         }
         private void ClearCalcCache() {
             _calcCache = 0;
-            _opration = null;
+            _operation = null;
         }
         #endregion
 
